@@ -23,6 +23,7 @@ public class Object
 	public static bool operator !=(Object a, Object b) { return !(a == b); }
 	public override bool Equals(object other) { return ReferenceEquals(this, other); }
 	public override int GetHashCode() { return base.GetHashCode(); }
+	public override string ToString() { return name; }
 
 	// Clones a GameObject with its children and components, places it and activates it.
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -15,9 +15,21 @@ public class EnemySpawner : MonoBehaviour
 		GunBuggy
 	}
 	
+	private void Start()
+	{
+		StartCoroutine(Spawner());
+	}
+	
 	private IEnumerator Spawner()
 	{
-		return null;
+		Pool[] pools = { gunBuggies, tanks, trucks };
+		
+		while(true)
+		{
+			yield return new WaitForSeconds(Random.Range(2.0f, 4.0f));
+			
+			pools[Random.Range(0, pools.Length)].Spawn(transform.position);
+		}
 	}
 }
 }
