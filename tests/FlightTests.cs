@@ -195,4 +195,40 @@ public class FlightTests : SceneTest
 		Engine.RunFrames(1, 0.1f);
 		Assert.Equal(0.95f, material.GetColor("_TintColor").r, 3);
 	}
+
+	[Fact]
+	public void PauseButtonPausesThenResumes_AndResumeGameDoesAsTheSecondPress()
+	{
+		Add<StrafeRunEventManager>("Events");
+		var ui = Add<UISystemController>("UI");
+		var listener = ui.gameObject.AddComponent<AudioListener>();
+		GameObject pausePanel = Prefab("PausePanel"), pauseButton = new GameObject("PauseButton");
+		Image icon = Child(pauseButton, "Icon").AddComponent<Image>();
+		Sprite pauseImage = new Sprite(), playImage = new Sprite();
+		Engine.SetField(ui, "listener", listener);
+		Engine.SetField(ui, "pausePanel", pausePanel);
+		Engine.SetField(ui, "spriteGameObject", pauseButton);
+		Engine.SetField(ui, "pauseImage", pauseImage);
+		Engine.SetField(ui, "playImage", playImage);
+		Record(Event.PauseGame, Event.ResumeGame);
+
+		void Check(bool paused, Event last)
+		{
+			Assert.Equal(last, published[published.Count - 1].Item1);
+			Assert.Equal(paused ? 0f : 1f, Time.timeScale);
+			Assert.Equal(!paused, listener.enabled);
+			Assert.Same(paused ? playImage : pauseImage, icon.sprite);
+			Assert.Equal(paused, pausePanel.activeSelf);
+		}
+
+		ui.PauseGame();
+		Check(true, Event.PauseGame);
+		ui.PauseGame();
+		Check(false, Event.ResumeGame);
+		ui.PauseGame();
+		ui.ResumeGame();
+		Check(false, Event.ResumeGame);
+		ui.PauseGame();
+		Check(true, Event.PauseGame);
+	}
 }

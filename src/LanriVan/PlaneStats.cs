@@ -207,7 +207,7 @@ public class PlaneStats : MonoBehaviour
 
 		for(int i = 0; i < fuselageLevel.Length; i++)
 		{
-			fuselageLevel[0].transform.localScale = new Vector3(beforeChangeFuselage.x, beforeChangeFuselage.y, 1.0f + fuselageParam);
+			fuselageLevel[i].transform.localScale = new Vector3(beforeChangeFuselage.x, beforeChangeFuselage.y, 1.0f + fuselageParam);
 		}
 
 

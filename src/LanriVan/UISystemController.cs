@@ -111,7 +111,7 @@ public class UISystemController : MonoBehaviour
 			foreach(Image spriteImage in spriteImages)
 				spriteImage.sprite = pauseImage;
 				
-			pausePanel.SetActive(true);
+			pausePanel.SetActive(false);
 		}
 	}
 	
