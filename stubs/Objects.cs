@@ -35,7 +35,7 @@ public class Object
 			if (pair.Key is Component && !(pair.Key is Transform))
 				for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!field.IsNotSerialized)
+						if (!field.IsDefined(typeof(NonSerializedAttribute), false))
 						{
 							object value = field.GetValue(pair.Key);
 							field.SetValue(pair.Value, value is Object && map.ContainsKey((Object)value) ? map[(Object)value] : value);
@@ -61,7 +61,6 @@ public class GameObject : Object
 	public Transform transform { get; private set; }
 	public bool activeSelf { get; internal set; }
 	public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-	public GameObject gameObject { get { return this; } }
 
 	public GameObject(string name)
 	{
@@ -205,12 +204,11 @@ public class MonoBehaviour : Behaviour
 
 	[NonSerialized] List<Routine> routines = new List<Routine>();
 
-	public Coroutine StartCoroutine(IEnumerator routine)
+	public void StartCoroutine(IEnumerator routine)
 	{
 		var r = new Routine { body = routine };
 		routines.Add(r);
 		Step(r);
-		return null;
 	}
 
 	public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -257,8 +255,6 @@ public class MonoBehaviour : Behaviour
 		}
 	}
 }
-
-public class Coroutine { }
 
 public class WaitForSeconds
 {
