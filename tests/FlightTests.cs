@@ -88,7 +88,7 @@ public class FlightTests : SceneTest
 		Assert.Equal(center, prefab.explosions.gameObject.GetComponentsInChildren<Explosion>()[0].transform.position);
 		Enemy coin = Assert.Single(GameObject.Find("Currency").GetComponentsInChildren<Enemy>());
 		Assert.Equal(3, coin.enemyPoint);
-		Assert.Contains(coin.transform.position.y - center.y, new[] { 2f, 3f });
+		Assert.Contains(System.Math.Round(coin.transform.position.y - center.y, 3), new[] { 2.0, 3.0 });
 	}
 
 	[Fact]
