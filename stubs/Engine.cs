@@ -15,18 +15,17 @@ public static class Engine
 		for (int i = 0; i < count; i++)
 		{
 			Time.Advance(deltaTime);
-			foreach (Behaviour b in Running())
-				if (Runs(b) && !b.started)
+			Each(b =>
+			{
+				if (!b.started)
 				{
 					b.started = true;
 					b.Message("Start");
 				}
-			foreach (Behaviour b in Running())
-				if (Runs(b)) b.Message("Update");
-			foreach (Behaviour b in Running())
-				if (Runs(b) && b is MonoBehaviour) ((MonoBehaviour)b).RunRoutines();
-			foreach (Behaviour b in Running())
-				if (Runs(b)) b.Message("LateUpdate");
+			});
+			Each(b => b.Message("Update"));
+			Each(b => { if (b is MonoBehaviour) ((MonoBehaviour)b).RunRoutines(); });
+			Each(b => b.Message("LateUpdate"));
 		}
 	}
 
@@ -36,14 +35,17 @@ public static class Engine
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
-	static List<Behaviour> Running()
+	// Calls the behaviours of the scene at the phase's start that still run when their turn comes.
+	static void Each(Action<Behaviour> call)
 	{
-		var running = new List<Behaviour>();
-		foreach (GameObject go in GameObject.scene.ToArray())
+		var behaviours = new List<Behaviour>();
+		foreach (GameObject go in GameObject.scene)
 			foreach (Component c in go.components)
-				if (c is Behaviour && Runs((Behaviour)c))
-					running.Add((Behaviour)c);
-		return running;
+				if (c is Behaviour)
+					behaviours.Add((Behaviour)c);
+		foreach (Behaviour b in behaviours)
+			if (Runs(b))
+				call(b);
 	}
 
 	static bool Runs(Behaviour b)
