@@ -27,6 +27,16 @@ public struct Quaternion
 	public float x, y, z, w;
 	public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 	public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+
+	// Degrees about z, then x, then y, as in Unity.
+	public static Quaternion Euler(float x, float y, float z)
+	{
+		double h = System.Math.PI / 360;
+		double sx = System.Math.Sin(x * h), cx = System.Math.Cos(x * h), sy = System.Math.Sin(y * h), cy = System.Math.Cos(y * h);
+		double sz = System.Math.Sin(z * h), cz = System.Math.Cos(z * h);
+		return new Quaternion((float)(cy * sx * cz + sy * cx * sz), (float)(sy * cx * cz - cy * sx * sz),
+			(float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
+	}
 }
 
 public struct Color

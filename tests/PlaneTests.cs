@@ -16,11 +16,19 @@ public class PlaneTests : SceneTest
 		return Array.ConvertAll(parts, p => p.transform.localScale.x);
 	}
 
+	// At the last cylinder level the main cylinder turns 30 degrees about z.
+	static void AssertVStyle(GameObject mainCylinder)
+	{
+		Quaternion rotation = mainCylinder.transform.localRotation;
+		Assert.Equal(0.259f, rotation.z, 3);
+		Assert.Equal(0.966f, rotation.w, 3);
+	}
+
 	[Fact]
 	public void PlaneInFlightIsSetOnceFromTheSavedUpgrades()
 	{
 		PlayerPrefs.SetFloat("MainCylinder", 0.1f);
-		PlayerPrefs.SetInt("CylindersLevel", 1);
+		PlayerPrefs.SetInt("CylindersLevel", 2);
 		PlayerPrefs.SetInt("GunsLevel", 1);
 		PlayerPrefs.SetFloat("GunsScaleLevel", 0.1f);
 		PlayerPrefs.SetFloat("PropellerLevel", 0.2f);
@@ -50,7 +58,8 @@ public class PlaneTests : SceneTest
 		Run(0.1f);
 
 		Assert.Equal(1f, mainCylinder.transform.localScale.x);
-		Assert.Equal(new[] { 1f, 1f, 0f }, ScalesX(cylinders));
+		Assert.Equal(new[] { 1f, 1f, 1f }, ScalesX(cylinders));
+		AssertVStyle(mainCylinder);
 		Assert.Equal(new[] { 0f, 0.8f + 0.1f, 0f }, ScalesX(guns));
 		Assert.Equal(0.9f, propeller.transform.localScale.x, 3);
 		Assert.Equal(1.3f, wheels.transform.localScale.x, 3);
@@ -108,8 +117,10 @@ public class PlaneTests : SceneTest
 	{
 		PlayerPrefs.SetFloat("FuselageLevel", 0.1f);
 		PlayerPrefs.SetInt("TotalCoins", 1000);
+		PlayerPrefs.SetInt("CylindersLevel", 2);
 		var hangar = new Hangar();
 		Run(0.1f);
+		AssertVStyle(hangar.mainCylinder);
 		Assert.All(hangar.fuselage, part => Assert.Equal(1.1f, part.transform.localScale.z));
 
 		PlaneUpgradeController c = hangar.controller;
@@ -135,6 +146,7 @@ public class PlaneTests : SceneTest
 			Assert.Equal(3, PlayerPrefs.GetInt(upgrade.cost));
 		}
 		Assert.Equal(1.15f, hangar.fuselage[0].transform.localScale.z, 3);
+		AssertVStyle(hangar.mainCylinder);
 
 		Run(0.1f);
 		Assert.All(hangar.texts, text => Assert.Equal("Cost: 40", text.text));

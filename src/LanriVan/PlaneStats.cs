@@ -104,7 +104,7 @@ public class PlaneStats : MonoBehaviour
 
         if (level == cylinderLevel.Length - 1)
         {
-            mainCylinderLevel.transform.localRotation = new Quaternion(0, 0, 30.0f, rotationBeforeChange.w);
+            mainCylinderLevel.transform.localRotation = Quaternion.Euler(0, 0, 30.0f);
         }
         else
         {

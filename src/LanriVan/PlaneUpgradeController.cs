@@ -158,7 +158,7 @@ namespace LanriVan
 			this.mainCylinder.transform.localScale = new Vector3(0.8f + mainCylinder, 0.8f + mainCylinder, 0.8f + mainCylinder);
 			//if last upgrade, turn on v-style
 			if(PlayerPrefs.GetInt("CylindersLevel") == cylinders.Length - 1){
-				this.mainCylinder.transform.localRotation = new Quaternion(0f, 0f, 30f, mainCylinderRotation.w);
+				this.mainCylinder.transform.localRotation = Quaternion.Euler(0f, 0f, 30f);
 			}else{
 				this.mainCylinder.transform.localRotation = new Quaternion(0f, 0f, 0f, mainCylinderRotation.w);
 			}
@@ -231,7 +231,7 @@ namespace LanriVan
 				//if last upgrade, turn on v-style
 				Quaternion mainCylinderRotation = mainCylinder.transform.rotation;
 				if(PlayerPrefs.GetInt("CylindersLevel") == cylinders.Length - 1){
-					mainCylinder.transform.localRotation = new Quaternion(0f, 0f, 30f, mainCylinderRotation.w);
+					mainCylinder.transform.localRotation = Quaternion.Euler(0f, 0f, 30f);
 				}else{
 					mainCylinder.transform.localRotation = new Quaternion(0f, 0f, 0f, mainCylinderRotation.w);
 				}
