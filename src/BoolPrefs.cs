@@ -9,7 +9,6 @@ public class BoolPrefs
 
     public static bool GetBool(string key)
     {
-        bool isTrue = PlayerPrefs.GetInt(key) == 1 ? true : false;
-        return isTrue;
+        return PlayerPrefs.GetInt(key) == 1;
     }
 }
