@@ -97,7 +97,6 @@ public class PlaneStats : MonoBehaviour
     }
     private void UpdateCylinder(float mainLevel, int level)
     {
-        Vector3 scaleBeforeChange = mainCylinderLevel.transform.localScale;
         Quaternion rotationBeforeChange = mainCylinderLevel.transform.localRotation;
 
         mainCylinderLevel.transform.localScale = new Vector3(0.8f + mainLevel, 0.8f + mainLevel, 0.8f + mainLevel);

@@ -153,7 +153,6 @@ namespace LanriVan
 		public void RefreshUpgrades(){
 			//cylinder
 			float mainCylinder = PlayerPrefs.GetFloat("MainCylinder");
-			Vector3 mainCylinderScale = this.mainCylinder.transform.localScale;
 			Quaternion mainCylinderRotation = this.mainCylinder.transform.localRotation;
 			this.mainCylinder.transform.localScale = new Vector3(0.8f + mainCylinder, 0.8f + mainCylinder, 0.8f + mainCylinder);
 			//if last upgrade, turn on v-style
@@ -245,7 +244,6 @@ namespace LanriVan
 		/// </summary>
 		public void UpgradeFuselage(){
 			if(CanUpgrade("FuselageUpgradeCost")){
-				float fuselageLevel = PlayerPrefs.GetFloat ("FuselageLevel");
 				int cowlingLevel = PlayerPrefs.GetInt ("CowlingLevel");
 				int cowlingBlendShape = PlayerPrefs.GetInt ("CowlingBlendShape");
 				int cowlingCounter = PlayerPrefs.GetInt("CowlingCounter");
@@ -290,7 +288,6 @@ namespace LanriVan
 		/// </summary>
 		/// <param name="addPerLevel">Help calculate the position when changed.</param>
 		void UpgradePilot(float addPerLevel){
-			float pilotLevel = PlayerPrefs.GetFloat ("PilotLevel");
 			Vector3 localPilotPos = pilot.transform.localPosition;
 			pilot.transform.localPosition = new Vector3(localPilotPos.x, localPilotPos.y, localPilotPos.z - addPerLevel);
 			float updatedPilotLevel = PlayerPrefs.GetFloat("PilotLevel");
