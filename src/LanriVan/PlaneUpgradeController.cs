@@ -256,8 +256,8 @@ namespace LanriVan
 						fuselage[i].transform.localScale = new Vector3(fuselageLocalScale.x, fuselageLocalScale.y, fuselageLocalScale.z + addPerLevel);
 					}
 					UpgradePilot(addPerLevel);
-					float updateFuselgeLevel = PlayerPrefs.GetFloat("FuselageLevel");
-					PlayerPrefs.SetFloat("FuselageLevel", updateFuselgeLevel + addPerLevel);
+					float updatedFuselageLevel = PlayerPrefs.GetFloat("FuselageLevel");
+					PlayerPrefs.SetFloat("FuselageLevel", updatedFuselageLevel + addPerLevel);
 
 					cowlingCounter++;
 					if(cowlingCounter == 5){
@@ -460,12 +460,12 @@ namespace LanriVan
 		/// <summary>
 		/// Cost of the next upgrade for the given upgrade count
 		/// </summary>
-		/// <param name="upgradeCost">Upgrade cost.</param>
-		int UpgradeCost(int upgradeCost){
-			if(upgradeCost <= 0){
-				upgradeCost = 1;
+		/// <param name="upgradeCount">Upgrade count.</param>
+		int UpgradeCost(int upgradeCount){
+			if(upgradeCount <= 0){
+				upgradeCount = 1;
 			}
-			return 10 * (int)Mathf.Pow(2f, upgradeCost - 1);
+			return 10 * (int)Mathf.Pow(2f, upgradeCount - 1);
 		}
 
 		/// <summary>
